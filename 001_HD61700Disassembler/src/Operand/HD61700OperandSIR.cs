@@ -1,0 +1,104 @@
+using System.Diagnostics;
+using HD61700.Disassembler.Register;
+
+namespace HD61700.Disassembler.Operand
+{
+    /// <summary>
+    /// SX、SY、SZを使用するオペランド
+    /// </summary>
+    public class HD61700OperandSIR : AHD61700Operand
+    {
+        /// <summary>
+        /// LDなどで使用するSIRの種類を取得
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private HD61700SIRType typeMainReg;
+        /// <summary>
+        /// LDなどで使用するSIRの種類を取得
+        /// </summary>
+        public HD61700SIRType ExRegisterType
+        {
+            get
+            {
+                return this.typeMainReg;
+            }
+        }
+
+        /// <summary>
+        /// $付きかどうかのフラグを取得
+        /// </summary>
+        [DebuggerBrowsable(DebuggerBrowsableState.Never)]
+        private bool isWithDollar = true;
+        /// <summary>
+        /// $付きかどうかのフラグを取得
+        /// </summary>
+        public bool IsWithDollar
+        {
+            get
+            {
+                return this.isWithDollar;
+            }
+        }
+
+        /// <summary>
+        /// Protected so instances come only from CreateItem, which sets the register kind.
+        /// </summary>
+        protected HD61700OperandSIR()
+            : base(HD61700OperandType.SIR)
+        {
+        }
+
+        public static HD61700OperandSIR CreateItem(HD61700SIRType typeMainReg)
+        {
+            // Defaults to the '$'-prefixed form, e.g. "$SX".
+            return CreateItem(typeMainReg, true);
+        }
+        public static HD61700OperandSIR CreateItem(HD61700SIRType typeMainReg, bool isWithDollar)
+        {
+            var q = new HD61700OperandSIR();
+            q.typeMainReg = typeMainReg;
+            q.isWithDollar = isWithDollar;
+            return q;
+        }
+
+        #region AHD61700Operand member
+
+        public override string ToDesc
+        {
+            get
+            {
+                // The prefixed and plain forms differ for unknown kinds too: "$S?" versus "SIR?".
+                if (this.isWithDollar)
+                {
+                    switch (this.typeMainReg)
+                    {
+                        case HD61700SIRType.SX:
+                            return "$SX";
+                        case HD61700SIRType.SY:
+                            return "$SY";
+                        case HD61700SIRType.SZ:
+                            return "$SZ";
+                        default:
+                            return "$S?";
+                    }
+                }
+                else
+                {
+                    switch (this.typeMainReg)
+                    {
+                        case HD61700SIRType.SX:
+                            return "SX";
+                        case HD61700SIRType.SY:
+                            return "SY";
+                        case HD61700SIRType.SZ:
+                            return "SZ";
+                        default:
+                            return "SIR?";
+                    }
+                }
+            }
+        }
+
+        #endregion
+    }
+}
