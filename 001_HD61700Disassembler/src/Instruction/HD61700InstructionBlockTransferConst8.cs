@@ -56,7 +56,7 @@ namespace HD61700.Disassembler.Instruction
         }
 
         protected HD61700InstructionBlockTransferConst8()
-            : base(HD61700InstructionType.BlockTransfer)
+            : base(HD61700InstructionType.BlockTransferConst8)
         {
         }
 

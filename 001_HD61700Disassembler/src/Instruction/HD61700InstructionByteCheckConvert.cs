@@ -91,8 +91,12 @@ namespace HD61700.Disassembler.Instruction
         {
             get
             {
-                // Unknown is printed as its enum name rather than "???", unlike the sibling
-                // classes.
+                // Unknown is printed as "???", as the sibling classes do.
+                switch (this.InstructionType)
+                {
+                    case HD61700ByteCheckConvertType.Unknown:
+                        return "???";
+                }
                 return this.InstructionType.ToString();
             }
         }

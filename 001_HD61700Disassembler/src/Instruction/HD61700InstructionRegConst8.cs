@@ -103,12 +103,12 @@ namespace HD61700.Disassembler.Instruction
         {
             get
             {
-                // For non-multibyte forms the last byte may be a jump distance, so reading a size
-                // from it is refused.
+                // The size sits in the third byte, as in the register classes; the last byte may be
+                // a jump distance. Non-multibyte forms have no size.
                 if(!IsMultibyte)
                     throw new InvalidOperationException();
 
-                return HD61700DecodeUtils.ToMultibyteSize(LastByte);
+                return HD61700DecodeUtils.ToMultibyteSize(ThirdByte);
             }
         }
 

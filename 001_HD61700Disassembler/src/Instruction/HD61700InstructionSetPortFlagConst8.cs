@@ -52,12 +52,8 @@ namespace HD61700.Disassembler.Instruction
         public override AHD61700Operand Operand1 => 
             HD61700OperandByteValue.CreateItem(Data[2]);
 
-        /// <summary>
-        /// This passes the same instruction type as the register form, so code that only looks at
-        /// the type cannot tell the two apart.
-        /// </summary>
         protected HD61700InstructionSetPortFlagConst8()
-            : base(HD61700InstructionType.SetPortFlag)
+            : base(HD61700InstructionType.SetPortFlagConst8)
         {
         }
 

@@ -58,8 +58,13 @@ namespace HD61700.Disassembler.MemoryReader
         {
             get
             {
-                var ret = new byte[this.RemainSize];
-                System.Array.Copy(this.src, this.CurrentOffset, ret, 0, this.RemainSize);
+                // Each remaining word gives two bytes, low byte first.
+                var ret = new byte[this.RemainSize * 2];
+                for (uint i = 0; i < this.RemainSize; i++)
+                {
+                    ret[i * 2] = (byte)(this.src[this.CurrentOffset + i] & 0xff);
+                    ret[i * 2 + 1] = (byte)(this.src[this.CurrentOffset + i] >> 8);
+                }
                 return ret;
             }
         }
@@ -103,14 +108,13 @@ namespace HD61700.Disassembler.MemoryReader
             switch(this.side)
             {
                 case WordSide.First:
-                    // Indexing uses curAddr, while CurrentOffset subtracts startAddr, so the two
-                    // agree only when the start address is 0.
-                    ret  = (byte)(this.src[this.curAddr + this.sideOfs] & 0xff);
+                    // src is indexed from the start address, as FirstCode does.
+                    ret  = (byte)(this.src[this.CurrentOffset + this.sideOfs] & 0xff);
                     this.side = WordSide.Second;
                     break;
 
                 case WordSide.Second:
-                    ret  = (byte)(this.src[this.curAddr + this.sideOfs] >> 8);
+                    ret  = (byte)(this.src[this.CurrentOffset + this.sideOfs] >> 8);
                     // The word index advances only after the high byte is taken, so two bytes are
                     // read per word.
                     this.sideOfs++;
@@ -143,9 +147,9 @@ namespace HD61700.Disassembler.MemoryReader
 
         public void ReadCommit()
         {
-            // A commit advances just one address however many bytes were read, then resets to the
-            // low byte of the next word.
-            if (this.lstReaded.Count != 0) this.curAddr++;
+            // A commit advances past every word the read touched, so each word is used once, then
+            // resets to the low byte of the next word.
+            if (this.lstReaded.Count != 0) this.curAddr += (uint)(this.lstReaded.Count + 1) / 2;
             this.lstReaded.Clear();
             this.sideOfs = 0;
             this.side = WordSide.First;
