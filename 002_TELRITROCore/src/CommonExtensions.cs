@@ -37,10 +37,10 @@ namespace TELRITRO.Core {
 		/// <param name="path">ディレクトリ</param>
 		/// <param name="info">例外発生時に追加表示する情報</param>
 		public static void DirectoryExistGuaranteedNoException(string path, string info) {
-			// Any failure to create the directory is swallowed. Callers must not assume the
-			// directory exists after this returns.
+			// A failure to create the directory is logged with info and the path, not thrown.
+			// Callers must not assume the directory exists after this returns.
 			if (Directory.Exists(path)) return;
-			try { Directory.CreateDirectory(path); } catch (Exception) { }
+			try { Directory.CreateDirectory(path); } catch (Exception ex) { Log.Err(info, path, ex); }
 		}
 
 		/// <summary>ファイルからXML逆直列化を試みて、値を得る</summary>

@@ -13,6 +13,7 @@ namespace TELRITRO.Core.Forms
             this.miCopy = new System.Windows.Forms.MenuItem();
             this.miCopyErrors = new System.Windows.Forms.MenuItem();
             this.menuItem6 = new System.Windows.Forms.MenuItem();
+            this.miSummaryShow = new System.Windows.Forms.MenuItem();
             this.miClr = new System.Windows.Forms.MenuItem();
             this.columnHeader1 = new System.Windows.Forms.ColumnHeader();
             this.columnHeader2 = new System.Windows.Forms.ColumnHeader();
@@ -30,6 +31,7 @@ namespace TELRITRO.Core.Forms
             this.miAutoScroll,
             this.miAutoDel100,
             this.menuItem6,
+            this.miSummaryShow,
             this.miClr});
             this.cmLogItem.Popup += new System.EventHandler(this.logContextMenu_Popup);
             // 
@@ -67,9 +69,15 @@ namespace TELRITRO.Core.Forms
             this.menuItem6.Index = 5;
             this.menuItem6.Text = "-";
             // 
+            // miSummaryShow
+            // 
+            this.miSummaryShow.Index = 6;
+            this.miSummaryShow.Text = "集計情報を表示 (&M)";
+            this.miSummaryShow.Click += new System.EventHandler(this.miSummaryShow_Click);
+            // 
             // miClr
             // 
-            this.miClr.Index = 6;
+            this.miClr.Index = 7;
             this.miClr.Text = "全て削除 (&C)";
             this.miClr.Click += new System.EventHandler(this.miClear_Click);
             // 
@@ -124,6 +132,7 @@ namespace TELRITRO.Core.Forms
 
         private System.Windows.Forms.ContextMenu cmLogItem;
         private System.Windows.Forms.MenuItem miClr;
+        private System.Windows.Forms.MenuItem miSummaryShow;
         private System.Windows.Forms.MenuItem menuItem2;
         private System.Windows.Forms.MenuItem miCopy;
         private System.Windows.Forms.MenuItem miAutoDel100;

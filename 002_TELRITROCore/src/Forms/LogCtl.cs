@@ -416,9 +416,8 @@ namespace TELRITRO.Core.Forms
                     for (int i = 0; i < logLv.Items.Count; i++)
                     {
                         ListViewItem lvi = logLv.Items[i];
-                        // Only Message entries are skipped, so warnings, debug, notice, send,
-                        // receive and detail rows are copied along with errors.
-                        if ((lvi.Tag as LogItem).Type == LogItemType.Message)
+                        // Only Error rows are copied.
+                        if ((lvi.Tag as LogItem).Type != LogItemType.Error)
                             continue;
 
                         sb.AppendFormat(
