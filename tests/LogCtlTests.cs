@@ -91,8 +91,9 @@ namespace Tests
             typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(lv, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) });
             var detail = Application.OpenForms.OfType<LogDetailForm>().Single();
+            var type = detail.type;
             Assert.Equal("broken 'a.bin'", detail.LogText);
-            Assert.Equal(new object[] { item.Index, "Error", item.DateAndTime }, new object[] { detail.idx, detail.type.ToString(), detail.dt });
+            Assert.Equal(new object[] { item.Index, "Error", item.DateAndTime }, new object[] { detail.idx, type.ToString(), detail.dt });
         }
 
         [Fact]
@@ -152,7 +153,7 @@ namespace Tests
             Log.Err("e");
             PumpUntil(() => lv.Items.Count == 1);
             Click("全て削除");
-            Assert.Equal(0, lv.Items.Count);
+            Assert.Empty(lv.Items);
 
             Click("集計情報を表示");
             PumpUntil(() => lv.Items.Count == 1);
