@@ -24,6 +24,6 @@ namespace HD61700.Disassembler.Operand
         /// <summary>
         /// The bytes in the &amp;H form, comma-separated, e.g. "&amp;H12,&amp;H34".
         /// </summary>
-        public override string ToDesc => string.Join(",", this.data.Select(b => string.Format("&H{0:X2}", b)));
+        public override string ToDesc => string.Join(",", this.data.Select(b => HD61700OperandByteValue.CreateItem(b).ToDesc));
     }
 }

@@ -39,14 +39,15 @@ namespace HD61700.Disassembler.Operand
         {
             get
             {
+                var ofs = HD61700OperandByteValue.CreateItem(this.value).ToDesc;
                 switch (this.dir)
                 {
                     case HD61700OffsetDirection.Plus:
-                        return string.Format("({0}+&H{1:X2})", this.reg16, this.value);
+                        return string.Format("({0}+{1})", this.reg16, ofs);
                     case HD61700OffsetDirection.Minus:
-                        return string.Format("({0}-&H{1:X2})", this.reg16, this.value);
+                        return string.Format("({0}-{1})", this.reg16, ofs);
                     default:
-                        return string.Format("({0}?&H{1:X2})", this.reg16, this.value);
+                        return string.Format("({0}?{1})", this.reg16, ofs);
                 }
             }
         }
