@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using HD61700.Disassembler;
 using HD61700.Disassembler.Instruction;
+using HD61700.Disassembler.MemoryReader;
 using HD61700.Disassembler.Miscellaneous;
 using HD61700.Disassembler.Table;
 using Xunit;
@@ -89,6 +90,8 @@ namespace Tests
             }
             // The multibyte size and the jump target are part of the full text.
             Assert.Equal("ROD $5 , JR &H0012", Decode(0, "18 85 10")[0].ToFullDesc);
+            // A two-byte relative jump gives the same target as its operand.
+            Assert.Equal(0x0FF1, ((HD61700InstructionRelativeJump)Decode(0x1000, "B7 90")[0]).DestAddr);
         }
 
         [Fact]
@@ -99,6 +102,8 @@ namespace Tests
             Assert.Equal(new uint[] { 0x0100, 0x0101, 0x0103 }, res.Select(r => r.Address));
             Assert.Equal(new[] { "NOP", "ST &H23,$1", "NOP" }, res.Select(r => r.ToFullDesc));
             Assert.Equal(Hex("51 01 23"), res[1].Data);
+            // What remains is every byte of every remaining word.
+            Assert.Equal(Hex("51 01 23 FF"), HD61700InternalROMReader.Create(0x0100, Hex("51 01 23 FF")).ReadRemainCodes());
         }
 
         [Fact]

@@ -59,6 +59,8 @@ namespace HD61700.Disassembler.Instruction
             {
                 // Opcodes with all of 0xD0 set are multibyte and never carry a relative jump.
                 if ((this.OpCode & 0xD0) == 0xD0) return false;
+                // Opcodes with both 0x40 and 0x10 set, such as 0x5B, never carry one either.
+                if ((this.OpCode & 0x50) == 0x50) return false;
                 return HD61700DecodeUtils.IsWithJR(this.SecondByte);
             }
         }

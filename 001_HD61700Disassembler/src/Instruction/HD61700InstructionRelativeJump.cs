@@ -24,10 +24,11 @@ namespace HD61700.Disassembler.Instruction
         }
 
         /// <summary>
-        /// Reads bytes 1-2 as a little-endian 16-bit value, so Data must hold at least three bytes.
+        /// The target the operands print: the address plus the signed distance plus 1, wrapped to
+        /// 16 bits.
         /// </summary>
         public int DestAddr
-            => BitConverter.ToUInt16(Data, 1);
+            => (ushort)(Address + HD61700DecodeUtils.ToJRDistance(Data[1]) + 1);
 
         // apps-j01:p4-9: reason JRZ and JR are essentially same from CPU's view.
         // I don't know OpCode-b7's purpose, for I don't know the difference from JRZ.

@@ -139,7 +139,8 @@ namespace HD61700.Disassembler.MemoryReader
         public byte[] ReadRemainCodes()
         {
             var tmp = new List<byte>();
-            for (int siz = (int)this.RemainSize, i = 0; i < siz; i++)
+            // RemainSize counts words: two bytes each, less those already read.
+            for (int siz = (int)this.RemainSize * 2 - this.lstReaded.Count, i = 0; i < siz; i++)
                 tmp.Add(this.ReadByte());
             
             return tmp.ToArray();
@@ -170,9 +171,9 @@ namespace HD61700.Disassembler.MemoryReader
 
         public void CheckLength(int siz)
         {
-            // RemainSize counts words, so it is doubled to compare against a byte count. The check
-            // ignores bytes already read but not yet committed.
-            if ((this.RemainSize * 2) < siz) throw new System.Exception("デコードするためのサイズが足りません");
+            // RemainSize counts words, so it is doubled to compare against a byte count. Bytes
+            // already read but not yet committed are taken off.
+            if ((this.RemainSize * 2) - this.lstReaded.Count < siz) throw new System.Exception("デコードするためのサイズが足りません");
         }
     }
 }
