@@ -97,6 +97,16 @@ namespace Tests
         }
 
         [Fact]
+        public void EntriesStillShowAfterTheHandleIsCreatedAgain()
+        {
+            // A new border style makes the control create its window handle again.
+            ctl.BorderStyle = BorderStyle.FixedSingle;
+            Log.Msg("after");
+            PumpUntil(() => lv.Items.Count > 0);
+            Assert.Equal("after", Row(0)[3]);
+        }
+
+        [Fact]
         public void TypeWordsAndColours()
         {
             Log.Msg("m\r\nnext");

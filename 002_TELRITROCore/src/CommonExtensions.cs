@@ -173,9 +173,10 @@ namespace TELRITRO.Core {
 			get {
 				// CreateSubKey creates the key if it is absent. GetValue then returns null when
 				// there is no Desktop value.
-				return (string)Registry.CurrentUser.CreateSubKey(
-					"Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\Shell Folders")
-					.GetValue("Desktop");
+				using (var key = Registry.CurrentUser.CreateSubKey(
+					"Software\\Microsoft\\Windows\\CurrentVersion\\Explorer\\Shell Folders")) {
+					return (string)key.GetValue("Desktop");
+				}
 			}
 		}
 

@@ -132,8 +132,8 @@ namespace TELRITRO.Core.Forms
         protected override void OnHandleDestroyed(EventArgs e)
         {
             // The thread must stop before the handle goes away, because its Invoke calls need the
-            // handle. Join waits for it to end, and clearing th lets a later handle creation start
-            // a new thread.
+            // handle. Join waits for it to end, and clearing th and the handler lets a later handle
+            // creation start a new thread.
             isReqDispsoe = true;
             if (th != null)
             {
@@ -141,6 +141,7 @@ namespace TELRITRO.Core.Forms
                 th.Join();
                 th = null;
             }
+            OnNotifyLog -= new Action<LogItem>(LogCtl_OnNotifyLog);
             base.OnHandleDestroyed(e);
         }
 
@@ -157,6 +158,7 @@ namespace TELRITRO.Core.Forms
             {
                 OnNotifyLog += new Action<LogItem>(LogCtl_OnNotifyLog);
 
+                isReqDispsoe = false;
                 th = new Thread(this.LogMessageDispatchThreadMain);
                 // A background thread does not keep the process alive on exit.
                 th.Priority = ThreadPriority.Lowest;
