@@ -24,8 +24,8 @@ namespace HD61700.Disassembler.Instruction
         }
 
         /// <summary>
-        /// The target the operands print: the address plus the signed distance plus 1, wrapped to
-        /// 16 bits.
+        /// The jump target, which the operands print: the address plus the signed distance plus 1,
+        /// wrapped to 16 bits.
         /// </summary>
         public int DestAddr
             => (ushort)(Address + HD61700DecodeUtils.ToJRDistance(Data[1]) + 1);
@@ -45,13 +45,9 @@ namespace HD61700.Disassembler.Instruction
         {
             get
             {
-                // Target is the instruction address plus the signed distance plus 1; e.g. at
-                // 0x1000 with distance 0x10 the target is 0x1011. The cast wraps the result to 16
-                // bits.
+                // The target is DestAddr; e.g. at 0x1000 with distance 0x10 it is 0x1011.
                 if (OpCode == 0xb7)
-                    return HD61700OperandUInt16Value.CreateItem(
-                        (ushort)(Address + HD61700DecodeUtils.ToJRDistance(Data[1]) + 1),
-                        refLblTable);
+                    return HD61700OperandUInt16Value.CreateItem((ushort)DestAddr, refLblTable);
                 else
                     return HD61700OperandFlag.CreateItem(OpCode - 0xb0);
             }
@@ -65,9 +61,7 @@ namespace HD61700.Disassembler.Instruction
                 if (OpCode == 0xb7)
                     throw new InvalidOperationException();
                 else
-                    return HD61700OperandUInt16Value.CreateItem(
-                        (ushort)(Address + HD61700DecodeUtils.ToJRDistance(Data[1]) + 1),
-                        refLblTable);
+                    return HD61700OperandUInt16Value.CreateItem((ushort)DestAddr, refLblTable);
             }
         }
 
