@@ -22,7 +22,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D1_EveryDispatchedFamilyDecodesWithItsClassMnemonicAndOperands()
+        public void EveryDispatchedFamilyDecodesWithItsClassMnemonicAndOperands()
         {
             var cases = new[]
             {
@@ -95,7 +95,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D2_InternalRomTakesOneWordPerAddressAndUsesEachWordOnce()
+        public void InternalRomTakesOneWordPerAddressAndUsesEachWordOnce()
         {
             var res = Decode(0x0100, "F8 F9 51 01 23 FF F8 00", true);
 
@@ -107,7 +107,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D3_LabelsReplaceAddressesThatHaveOne()
+        public void LabelsReplaceAddressesThatHaveOne()
         {
             var tbl = new AddressLabelTable();
             tbl[0x1234] = AddressLabel.CreateItem("SUB");
@@ -121,7 +121,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D4_SettingGivesStartAddressAndImageKind()
+        public void SettingGivesStartAddressAndImageKind()
         {
             var set = new HD61700DisassembleSetting { address = 0x2000, IsInternalRom = true };
 
@@ -132,7 +132,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D5_BadInputBecomesUnknownEntriesWithoutThrowing()
+        public void BadInputBecomesUnknownEntriesWithoutThrowing()
         {
             // Runs past the end: the rest becomes one entry and decoding stops.
             var cut = Decode(0, "F8 D1 05");
@@ -155,7 +155,7 @@ namespace Tests
         }
 
         [Fact]
-        public void D6_OtherDataPrintsAsDb()
+        public void OtherDataPrintsAsDb()
         {
             var db = HD61700OtherData.CreateItem(0x10, Hex("12 AB"));
 

@@ -64,7 +64,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T2_ShowsEntriesCopiesThemAndOpensTheDetail()
+        public void ShowsEntriesCopiesThemAndOpensTheDetail()
         {
             Log.Msg("first");
             Log.Err("broken", "a.bin");
@@ -171,7 +171,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T3_DetailFormShowsWhatItWasGiven()
+        public void DetailFormShowsWhatItWasGiven()
         {
             var f = new LogDetailForm();
             f.LogText = "line1\nline2";

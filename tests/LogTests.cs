@@ -18,7 +18,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T1_EveryCallQueuesOneEntryAndNotifies()
+        public void EveryCallQueuesOneEntryAndNotifies()
         {
             Drain();
             var texts = new List<string>();
@@ -117,7 +117,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T4_XmlRoundTripsAnObject()
+        public void XmlRoundTripsAnObject()
         {
             var set = new HD61700DisassembleSetting { address = 0x1234, IsInternalRom = true };
             var path = Path.GetTempFileName();
@@ -165,7 +165,7 @@ namespace Tests
         }
 
         [Fact]
-        public void T5_TextAndPathHelpers()
+        public void TextAndPathHelpers()
         {
             var dt = new DateTime(2020, 8, 6, 9, 5, 3, 7);
             Assert.Equal("20200806-090503-", dt.ToDateTimeFileHeaderString());
