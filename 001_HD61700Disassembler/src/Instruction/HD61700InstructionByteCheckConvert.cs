@@ -119,8 +119,8 @@ namespace HD61700.Disassembler.Instruction
         {
             // Two bytes are needed because the type and operand both come from the second byte.
             HD61700DecodeUtils.CheckMinLength(data, 2);
-            // 91 is decimal, not hex; only that opcode gets the extra jump-byte check.
-            if (data[0] == 91) HD61700DecodeUtils.CheckIgnoreJR(data);
+            // Only 0x5B gets the extra jump-byte check.
+            if (data[0] == 0x5B) HD61700DecodeUtils.CheckIgnoreJR(data);
             var q = new HD61700InstructionByteCheckConvert();
             q.SetAddrAndData(addr, data);
             return q;

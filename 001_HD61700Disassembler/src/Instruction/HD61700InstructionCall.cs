@@ -42,9 +42,9 @@ namespace HD61700.Disassembler.Instruction
         {
             get
             {
-                // 7 * 16 + 7 = 0x77 is the unconditional form with only the address; 0x70-0x76
-                // also carry a flag operand.
-                if (this.OpCode == (7 * 16 + 7)) return HD61700OperandNumsType.One;
+                // 0x77 is the unconditional form with only the address; 0x70-0x76 also carry a
+                // flag operand.
+                if (this.OpCode == 0x77) return HD61700OperandNumsType.One;
                 else return HD61700OperandNumsType.Two;
             }
         }
@@ -52,10 +52,10 @@ namespace HD61700.Disassembler.Instruction
         {
             get
             {
-                if (this.OpCode == (7 * 16 + 7))
+                if (this.OpCode == 0x77)
                     return HD61700OperandUInt16Value.CreateItem(BitConverter.ToUInt16(this.Data, 1), this.refLblTable);
                 else
-                    return HD61700OperandFlag.CreateItem(this.OpCode - (7 * 16));
+                    return HD61700OperandFlag.CreateItem(this.OpCode - 0x70);
             }
         }
         public override AHD61700Operand Operand2
@@ -63,7 +63,7 @@ namespace HD61700.Disassembler.Instruction
             get
             {
                 // The unconditional form has no second operand.
-                if (this.OpCode == (7 * 16 + 7)) throw new InvalidOperationException();
+                if (this.OpCode == 0x77) throw new InvalidOperationException();
                 return HD61700OperandUInt16Value.CreateItem(BitConverter.ToUInt16(this.Data, 1), this.refLblTable);
             }
         }
@@ -74,7 +74,7 @@ namespace HD61700.Disassembler.Instruction
             // Exactly three bytes are required: the opcode and a two-byte address.
             HD61700DecodeUtils.CheckLengthEqual(src, 3);
             // Only opcodes 0x70 to 0x77 are accepted, which keeps the flag number in range.
-            if (src[0] < (7 * 16) || src[0] > (7 * 16 + 7)) throw new Exception("Invalid OpCode!");
+            if (src[0] < 0x70 || src[0] > 0x77) throw new Exception("Invalid OpCode!");
 
             var q = new HD61700InstructionCall();
             q.SetAddrAndData(addr, src);
