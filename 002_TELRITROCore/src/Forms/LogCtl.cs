@@ -196,9 +196,8 @@ namespace TELRITRO.Core.Forms
                                 OnNotifyLog(item);
                         }
                     }
-                    catch (Exception ex)
-                    { string str = ex.Message; }
-                    finally { }
+                    catch (Exception)
+                    { }
                 else
                     Thread.Sleep(350);
 
