@@ -121,7 +121,7 @@ namespace HD61700.Disassembler.Instruction {
                         throw new NotSupportedException("OperandNumType=" + OperandNumType);
                     }
                     if (IsMultibyte)
-                        res.AppendFormat(MultibyteSizeNoError);
+                        res.Append(MultibyteSizeNoError);
                     if (WithJR)
                         res.Append(string.Format(" , JR &H{0:X4}", HD61700DecodeUtils.AddressMask((uint)(Address + JRDistance + (Data.Length) - 1))));
                     return res.ToString();

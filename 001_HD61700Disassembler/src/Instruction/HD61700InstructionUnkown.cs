@@ -37,7 +37,7 @@ namespace HD61700.Disassembler.Instruction
             {
                 // Lists the bytes as hyphen-separated hex, for example {0x12,0xAB} becomes
                 // "12-AB". Information is not included here.
-                return string.Format("Unknown!: " + System.BitConverter.ToString(this.Data));
+                return "Unknown!: " + System.BitConverter.ToString(this.Data);
             }
         }
     }
