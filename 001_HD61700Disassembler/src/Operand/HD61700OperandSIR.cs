@@ -12,7 +12,7 @@ namespace HD61700.Disassembler.Operand
         /// LDなどで使用するSIRの種類を取得
         /// </summary>
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private HD61700SIRType typeMainReg;
+        private HD61700SIRType typeSIR;
         /// <summary>
         /// LDなどで使用するSIRの種類を取得
         /// </summary>
@@ -20,7 +20,7 @@ namespace HD61700.Disassembler.Operand
         {
             get
             {
-                return this.typeMainReg;
+                return this.typeSIR;
             }
         }
 
@@ -48,15 +48,15 @@ namespace HD61700.Disassembler.Operand
         {
         }
 
-        public static HD61700OperandSIR CreateItem(HD61700SIRType typeMainReg)
+        public static HD61700OperandSIR CreateItem(HD61700SIRType typeSIR)
         {
             // Defaults to the '$'-prefixed form, e.g. "$SX".
-            return CreateItem(typeMainReg, true);
+            return CreateItem(typeSIR, true);
         }
-        public static HD61700OperandSIR CreateItem(HD61700SIRType typeMainReg, bool isWithDollar)
+        public static HD61700OperandSIR CreateItem(HD61700SIRType typeSIR, bool isWithDollar)
         {
             var q = new HD61700OperandSIR();
-            q.typeMainReg = typeMainReg;
+            q.typeSIR = typeSIR;
             q.isWithDollar = isWithDollar;
             return q;
         }
@@ -70,7 +70,7 @@ namespace HD61700.Disassembler.Operand
                 // The prefixed and plain forms differ for unknown kinds too: "$S?" versus "SIR?".
                 if (this.isWithDollar)
                 {
-                    switch (this.typeMainReg)
+                    switch (this.typeSIR)
                     {
                         case HD61700SIRType.SX:
                             return "$SX";
@@ -84,7 +84,7 @@ namespace HD61700.Disassembler.Operand
                 }
                 else
                 {
-                    switch (this.typeMainReg)
+                    switch (this.typeSIR)
                     {
                         case HD61700SIRType.SX:
                             return "SX";
